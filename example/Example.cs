@@ -83,7 +83,7 @@ public class GameScene
     public bool Command(string line)
     {
         var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-        switch (string.Join(" ", words.Take(1)))
+        switch (words.FirstOrDefault())
         {
             case "tap":
                 Blade.Clicked();

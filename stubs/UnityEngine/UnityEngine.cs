@@ -178,7 +178,7 @@ namespace UnityEngine
 
     public static class Mathf
     {
-        public static float Clamp(float value, float min, float max) => System.Math.Min(System.Math.Max(value, min), max);
+        public static float Clamp(float value, float min, float max) => System.Math.Clamp(value, min, max);
     }
 
     public static class Random
