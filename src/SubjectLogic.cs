@@ -12,10 +12,10 @@ public class SubjectLogic : MonoBehaviour//Скрипт отвечает за о
     void Update()
     {
         transform.Translate(new Vector3(0, -speed, 0) * Time.deltaTime);//движение обьекта
-        Vector3 a = transform.position;//метод для проверки позиции объекта
+        Vector3 position = transform.position;//метод для проверки позиции объекта
         
         //проверка пролетел ли он мимо лезвия
-        if (a.y < 0 && check == true)
+        if (position.y < 0 && check == true)
         {
             countpoint -= 1;
             check = false;
