@@ -88,10 +88,7 @@ public class BladeLogic : MonoBehaviour
     private bool SoundRandom()
     {   
             // True about one time in ten.
-            float temp = Random.Range(0f, 100f);
-            
-
-            if (temp < 10f)
+            if (Random.Range(0f, 100f) < 10f)
             {          
 
                return true;
